@@ -1,0 +1,41 @@
+using System;
+using UnityEngine;
+
+/// Starts the example's scene afresh for each test and plays it as the host does.
+static class Host
+{
+	public static void Start ()
+	{
+		PlayerPrefs.DeleteAll ();
+		AudioListener.pause = false;
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Scene.Build ();
+		Engine.Frame ();
+	}
+
+	public static void Play ()
+	{
+		Program.Press ("HomePlayButtonPressed");
+		Program.Press ("HowToPlayPlayButtonPressed");
+		Engine.Wait (0.8f);
+	}
+
+	public static GameObject Arrow { get { return GameObject.Find ("Arrow(Clone)"); } }
+
+	/// Drops the hanging arrow from x, as a tap at the centre does. Past 1.45 it misses the still
+	/// board, and between 1.05 and 1.9 it falls clear of the characters too.
+	public static void Drop (float x)
+	{
+		Arrow.transform.position = new Vector3 (x, Arrow.transform.position.y, 0);
+		Program.Run ("tap", "");
+	}
+
+	/// Runs frames until the condition holds, at most the given seconds.
+	public static bool WaitFor (Func<bool> condition, float seconds)
+	{
+		for (float t = 0; t < seconds && !condition (); t += Time.deltaTime) {
+			Engine.Frame ();
+		}
+		return condition ();
+	}
+}
