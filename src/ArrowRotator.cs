@@ -18,7 +18,7 @@ public class ArrowRotator : MonoBehaviour
 	void Start()
 	{
 		//On défini l'aspect de la camera
-		Camera.main.aspect = (Screen.currentResolution.width / Screen.currentResolution.height);
+		Camera.main.aspect = (float)Screen.currentResolution.width / Screen.currentResolution.height;
 
 		//Recupération de la distance en z entre la fleche et la camera
 		float distance = (transform.position - Camera.main.transform.position).z;

@@ -15,7 +15,7 @@ public class BoardRotator : MonoBehaviour
 	void Start()
 	{
 		//On défini l'aspect de la camera suivant l'écran
-		Camera.main.aspect = (Screen.currentResolution.width / Screen.currentResolution.height);
+		Camera.main.aspect = (float)Screen.currentResolution.width / Screen.currentResolution.height;
 		float distance = (transform.position - Camera.main.transform.position).z;
 
 		// On definit les limites suivant l'écran sur lequel nous sommes

@@ -129,9 +129,11 @@ public class GUIManager : MonoBehaviour
 		//Le gameObject au niveau de la pause nous permet retourner à la home
 		try 
 		{
-			// Returning home from pause only happens while the game state is Playing.
-			if (GameManager.Instance.CurrentGameState == GameState.Playing) 
+			// Returning home from pause only happens while the game is paused; the abandoned round's
+			// arrows and obstacles are cleared so the next game takes taps.
+			if (GameManager.Instance.CurrentGameState == GameState.Paused) 
 			{
+				GameManager.Instance.ClearAll ();
 				HomeScreen.SetActive (true);
 				InGameScreen.SetActive (false);
 				PauseScreen.SetActive (false);

@@ -26,6 +26,7 @@ public class Obstacle : MonoBehaviour {
 				}
 		// Reaching the bottom is what scores, so an obstacle destroyed elsewhere earns no point.
 		if (transform.position.y <= EndPositionY) {
+			GameManager.Instance.Score += 1;
 			GameManager.Instance.IncrementScore ();
 			Destroy (this.gameObject);
 		}

@@ -27,12 +27,9 @@ public class ObstacleRotator : MonoBehaviour
 
 	void Update()
 	{
-		// flag 1 moves left and 0 moves right, turning 2.5 units inside each border. Turning at
-		// the right only happens while BoardSpeedRotation is positive.
-		if (GUIManager.Instance.BoardSpeedRotation > 0) {
-			if (transform.position.x >= rightBorder - 2.5f) {
-				flag = 1;
-			}
+		// flag 1 moves left and 0 moves right, turning 2.5 units inside each border.
+		if (transform.position.x >= rightBorder - 2.5f) {
+			flag = 1;
 		}
 		if (transform.position.x <= leftBorder+2.5f)
 		{

@@ -210,8 +210,174 @@ public class GameTests
 		Engine.Wait (0.5f);
 		Assert.Equal (0, material.GetTextureOffset ("_MainTex").y);
 		Host.Play ();
-		Assert.NotEqual (0, material.GetTextureOffset ("_MainTex").y);
+		float scrolled = material.GetTextureOffset ("_MainTex").y;
+		Engine.Wait (0.25f);
+		Assert.NotEqual (scrolled, material.GetTextureOffset ("_MainTex").y);
 		GameObject.Find ("Background").SetActive (false);
 		Assert.Equal (0, material.GetTextureOffset ("_MainTex").y);
+	}
+
+	static int BlockObstacles ()
+	{
+		return Object.FindObjectsOfType<ObstacleRotator> ().Length + Object.FindObjectsOfType<ObstacleRotatorStatic> ().Length;
+	}
+
+	/// Watches x for the given seconds and gives its smallest and largest values.
+	static float[] Swing (Transform moving, float seconds)
+	{
+		float min = moving.position.x, max = min;
+		Host.WaitFor (() => {
+			min = System.Math.Min (min, moving.position.x);
+			max = System.Math.Max (max, moving.position.x);
+			return false;
+		}, seconds);
+		return new[] { min, max };
+	}
+
+	[Fact]
+	public void TheHangingArrowSwingsBetweenTheMargins ()
+	{
+		Host.Start ();
+		Host.Play ();
+		float[] range = Swing (Host.Arrow.transform, 2);
+		Assert.InRange (range[0], -0.85f, -0.75f);
+		Assert.InRange (range[1], 0.75f, 0.85f);
+	}
+
+	[Fact]
+	public void TheBoardSwingsFromLevelFour ()
+	{
+		Host.Start ();
+		Host.Play ();
+		Transform board = GameObject.Find ("Board").transform;
+		for (int level = 1; level <= 3; level++) {
+			Assert.Equal (0, board.position.x);
+			Host.Land (0);
+		}
+		Assert.Equal ("4", Gui.LevelInGame.text);
+		Assert.True (Gui.RotateBoard);
+		float[] range = Swing (board, 3);
+		Assert.InRange (range[0], -0.85f, -0.7f);
+		Assert.InRange (range[1], 0.7f, 0.85f);
+	}
+
+	[Fact]
+	public void BlockObstaclesComeWithTheLevelsAndGoAtEachLanding ()
+	{
+		Host.Start ();
+		Host.Play ();
+		int[][] table = { new[] { 8, 0 }, new[] { 9, 1 }, new[] { 18, 2 }, new[] { 25, 3 } };
+		foreach (int[] row in table) {
+			Game.Level = row[0];
+			int score = Game.Score;
+			Host.Drop (0);
+			Assert.True (Host.WaitFor (() => Game.Score > score, 2));
+			Assert.Equal (0, BlockObstacles ());
+			Engine.Wait (0.8f);
+			Assert.Equal (row[1], BlockObstacles ());
+			Engine.Frame ();
+			// Out of the next arrow's way, below the board.
+			foreach (Component block in Object.FindObjectsOfType<ObstacleRotator> ().Cast<Component> ().Concat (Object.FindObjectsOfType<ObstacleRotatorStatic> ())) {
+				block.transform.position = new Vector3 (block.transform.position.x, -4, 0);
+			}
+		}
+		Assert.Equal (2, Gui.ArrowSpeedRotation);
+		Assert.False (Gui.RotateBoard);
+
+		Component one = Object.FindObjectsOfType<Component> ().First (c => c is ObstacleRotator || c is ObstacleRotatorStatic);
+		one.transform.position = new Vector3 (Host.Arrow.transform.position.x, 3.4f, 0);
+		Program.Run ("tap", "");
+		Assert.True (Host.WaitFor (() => Game.CurrentGameState == GameState.Idle, 0.5f));
+	}
+
+	[Fact]
+	public void AMovingObstacleTurnsBackFromTheRightWithTheBoardStill ()
+	{
+		Host.Start ();
+		Host.Play ();
+		Game.Level = 9;
+		Host.Land (0);
+		Assert.Equal (0, Gui.BoardSpeedRotation);
+		Transform moving = Object.Instantiate (Gui.BlockObstacles[0]).transform;
+		Engine.Frame ();
+		moving.position = new Vector3 (-0.3f, -4, 0);
+		Assert.True (Host.WaitFor (() => moving.position.x >= 0.3f, 3));
+		Engine.Wait (0.2f);
+		Assert.True (moving.position.x < 0.3f);
+	}
+
+	[Fact]
+	public void PauseThenHomeEndsTheRound ()
+	{
+		Host.Start ();
+		Host.Play ();
+		Program.Press ("InGamePauseButtonPressed");
+		Program.Press ("PauseHomeButtonPressed");
+		Assert.True (Gui.HomeScreen.activeSelf);
+		Assert.False (Gui.PauseScreen.activeSelf);
+		Assert.False (Gui.InGameScreen.activeSelf);
+
+		Host.Play ();
+		Program.Press ("InGamePauseButtonPressed");
+		Program.Run ("back", "");
+		Assert.True (Gui.HomeScreen.activeSelf);
+		Assert.Null (Host.Arrow);
+
+		Host.Play ();
+		Program.Run ("tap", "");
+		Assert.Equal (1, Host.Arrow.GetComponent<Rigidbody2D> ().gravityScale);
+	}
+
+	[Fact]
+	public void ATapOnEachHalfMovesThatCharacter ()
+	{
+		Host.Start ();
+		Host.Play ();
+		Transform left = GameObject.Find ("CharacterLeft").transform;
+		Transform right = GameObject.Find ("CharacterRight").transform;
+		Program.Run ("tap", "200 960");
+		Assert.True (Host.WaitFor (() => left.position.x == -0.75f, 0.3f));
+		Assert.Equal (2.2f, right.position.x);
+		Program.Run ("tap", "880 960");
+		Assert.True (Host.WaitFor (() => right.position.x == 0.75f, 0.3f));
+		Assert.Equal (-0.75f, left.position.x);
+	}
+
+	[Fact]
+	public void LaneObstaclesScoreAtTheBottomAndHitCharacters ()
+	{
+		Host.Start ();
+		Host.Play ();
+		// The hanging arrow is parked at the centre, clear of the lanes.
+		Gui.RotateArrow = false;
+		Host.Arrow.transform.position = new Vector3 (0, 4, 0);
+		Program.Press ("InGamePauseButtonPressed");
+		Program.Press ("PauseResumeButtonPressed");
+		Assert.True (Host.WaitFor (() => Object.FindObjectsOfType<Obstacle> ().Length > 0, 3));
+
+		// Each lane's first obstacle falls in its inner lane, where no character stands.
+		Assert.True (Host.WaitFor (() => {
+			foreach (Obstacle o in Object.FindObjectsOfType<Obstacle> ()) {
+				float inner = System.Math.Abs (o.ObstacleXValue1) < System.Math.Abs (o.ObstacleXValue2) ? o.ObstacleXValue1 : o.ObstacleXValue2;
+				o.transform.position = new Vector3 (inner, o.transform.position.y, 0);
+			}
+			return Game.Score == 2;
+		}, 3));
+		Assert.Equal ("2", Gui.InGameScore.text);
+
+		// The next one falls onto the left character.
+		Assert.True (Host.WaitFor (() => {
+			foreach (Obstacle o in Object.FindObjectsOfType<Obstacle> ()) {
+				o.transform.position = new Vector3 (-2.2f, o.transform.position.y, 0);
+			}
+			return Game.CurrentGameState == GameState.Idle;
+		}, 9));
+		Assert.Equal (2, Game.Score);
+
+		Spawner.Instance.StopSpawning ();
+		Assert.NotEmpty (Object.FindObjectsOfType<Obstacle> ());
+		Spawner.Instance.ClearObstacles ();
+		Engine.Frame ();
+		Assert.Empty (Object.FindObjectsOfType<Obstacle> ());
 	}
 }

@@ -30,6 +30,13 @@ static class Host
 		Program.Run ("tap", "");
 	}
 
+	/// Drops the arrow onto the board at x and lets the next arrow come.
+	public static void Land (float x)
+	{
+		Drop (x);
+		Engine.Wait (2);
+	}
+
 	/// Runs frames until the condition holds, at most the given seconds.
 	public static bool WaitFor (Func<bool> condition, float seconds)
 	{
