@@ -1,11 +1,37 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using GoogleMobileAds.Api;
+using GooglePlayGames;
 using UnityEngine;
 
 /// Starts the example's scene afresh for each test and plays it as the host does.
 static class Host
 {
+	/// The game's log of the running test.
+	public static StringWriter Log;
+
+	/// A loopback port that nothing listens on.
+	public static int FreePort ()
+	{
+		TcpListener listener = new TcpListener (IPAddress.Loopback, 0);
+		listener.Start ();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop ();
+		return port;
+	}
+
+	/// A new scene with empty prefs; the publisher's service is unreachable unless a test points
+	/// http_proxy at its own.
 	public static void Start ()
 	{
+		Environment.SetEnvironmentVariable ("http_proxy", "http://127.0.0.1:" + FreePort ());
+		Log = new StringWriter ();
+		Console.SetError (Log);
+		PlayGamesPlatform.Instance.Leaderboards.Clear ();
+		PlayGamesPlatform.Instance.Achievements.Clear ();
+		Ad.NoFill = false;
 		PlayerPrefs.DeleteAll ();
 		AudioListener.pause = false;
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
