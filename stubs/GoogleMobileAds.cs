@@ -23,8 +23,7 @@ namespace GoogleMobileAds.Api
 
 	public enum AdPosition
 	{
-		Top,
-		Bottom
+		Top
 	}
 
 	public class AdFailedToLoadEventArgs : EventArgs
@@ -39,7 +38,6 @@ namespace GoogleMobileAds.Api
 		public static bool NoFill;
 		protected readonly string adUnitId;
 		bool loaded;
-		public bool Shown;
 
 		public event EventHandler<EventArgs> AdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
@@ -71,13 +69,11 @@ namespace GoogleMobileAds.Api
 
 		public void Show ()
 		{
-			Shown = true;
 			Debug.Log ("Ad shown: " + adUnitId);
 		}
 
 		public void Hide ()
 		{
-			Shown = false;
 			Debug.Log ("Ad hidden: " + adUnitId);
 		}
 	}

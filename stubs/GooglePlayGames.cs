@@ -13,7 +13,6 @@ namespace GooglePlayGames
 	{
 		public static bool DebugLogEnabled;
 		public static readonly PlayGamesPlatform Instance = new PlayGamesPlatform ();
-		public bool SignedIn;
 		public readonly Dictionary<string, long> Leaderboards = new Dictionary<string, long> ();
 		public readonly Dictionary<string, double> Achievements = new Dictionary<string, double> ();
 		/// What the last Show call put on the screen.
@@ -28,7 +27,6 @@ namespace GooglePlayGames
 
 		public void Authenticate (Action<bool> callback)
 		{
-			SignedIn = true;
 			Debug.Log ("Play Games: signed in");
 			callback (true);
 		}

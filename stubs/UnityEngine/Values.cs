@@ -91,12 +91,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random random = new System.Random ();
-
-		public static void InitState (int seed)
-		{
-			random = new System.Random (seed);
-		}
+		static readonly System.Random random = new System.Random ();
 
 		/// The maximum is excluded.
 		public static int Range (int min, int max)
