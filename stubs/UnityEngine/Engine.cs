@@ -113,7 +113,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerable<Component> ActiveComponents ()
+		internal static List<Component> ActiveComponents ()
 		{
 			return objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components).ToList ();
 		}

@@ -45,9 +45,15 @@ namespace UnityEngine
 			return base.GetHashCode ();
 		}
 
+		/// The object itself, or the object that a component is on.
+		static GameObject OwnerOf (Object o)
+		{
+			return o is Component ? ((Component)o).gameObject : o as GameObject;
+		}
+
 		public static T Instantiate<T> (T original) where T : Object
 		{
-			GameObject source = original is Component ? ((Component)(Object)original).gameObject : (GameObject)(Object)original;
+			GameObject source = OwnerOf (original);
 			GameObject copy = source.Copy ();
 			if (original is Component) {
 				return (T)(Object)copy.components[source.components.IndexOf ((Component)(Object)original)];
@@ -58,14 +64,13 @@ namespace UnityEngine
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			T copy = Instantiate (original);
-			GameObject copied = copy is Component ? ((Component)(Object)copy).gameObject : (GameObject)(Object)copy;
-			copied.transform.position = position;
+			OwnerOf (copy).transform.position = position;
 			return copy;
 		}
 
 		public static void Destroy (Object obj)
 		{
-			GameObject target = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
+			GameObject target = OwnerOf (obj);
 			if (target != null && !Engine.toDestroy.Contains (target)) {
 				Engine.toDestroy.Add (target);
 			}

@@ -39,8 +39,9 @@ namespace UnityEngine
 
 		internal static void Step (float dt)
 		{
-			List<BoxCollider2D> colliders = Engine.ActiveComponents ().OfType<BoxCollider2D> ().ToList ();
-			foreach (Rigidbody2D body in Engine.ActiveComponents ().OfType<Rigidbody2D> ()) {
+			List<Component> active = Engine.ActiveComponents ();
+			List<BoxCollider2D> colliders = active.OfType<BoxCollider2D> ().ToList ();
+			foreach (Rigidbody2D body in active.OfType<Rigidbody2D> ()) {
 				if (contacts.Any (c => c.Item1.gameObject == body.gameObject || c.Item2.gameObject == body.gameObject)) {
 					body.velocity = new Vector2 (0, 0);
 					continue;
