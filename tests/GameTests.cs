@@ -123,8 +123,7 @@ public class GameTests
 	{
 		Host.Start ();
 		Host.Play ();
-		Host.Drop (1.7f);
-		Host.WaitFor (() => Gui.GameOverScreen.activeSelf, 3);
+		Host.Miss ();
 		Program.Press ("GameOverReplayButtonPressed");
 		Assert.True (Gui.InGameScreen.activeSelf);
 		Assert.False (Gui.GameOverScreen.activeSelf);
@@ -133,8 +132,7 @@ public class GameTests
 		Engine.Wait (0.8f);
 		Assert.NotNull (Host.Arrow);
 
-		Host.Drop (1.7f);
-		Host.WaitFor (() => Gui.GameOverScreen.activeSelf, 3);
+		Host.Miss ();
 		Program.Press ("GameOverHomeButtonPressed");
 		Assert.True (Gui.HomeScreen.activeSelf);
 		Assert.False (Gui.GameOverScreen.activeSelf);
@@ -172,8 +170,7 @@ public class GameTests
 		Assert.True (Gui.InGameScreen.activeSelf);
 		Assert.Equal (GameState.Playing, Game.CurrentGameState);
 
-		Host.Drop (1.7f);
-		Host.WaitFor (() => Gui.GameOverScreen.activeSelf, 3);
+		Host.Miss ();
 		Program.Run ("back", "");
 		Assert.True (Gui.HomeScreen.activeSelf);
 		Assert.False (Engine.QuitRequested);

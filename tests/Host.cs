@@ -56,6 +56,13 @@ static class Host
 		Program.Run ("tap", "");
 	}
 
+	/// Drops the arrow past the still board and waits for the game-over screen.
+	public static void Miss ()
+	{
+		Drop (1.7f);
+		WaitFor (() => GUIManager.Instance.GameOverScreen.activeSelf, 3);
+	}
+
 	/// Drops the arrow onto the board at x and lets the next arrow come.
 	public static void Land (float x)
 	{

@@ -14,8 +14,7 @@ public class ServiceTests
 	{
 		Host.Play ();
 		GameManager.Instance.Score = score;
-		Host.Drop (1.7f);
-		Host.WaitFor (() => GUIManager.Instance.GameOverScreen.activeSelf, 3);
+		Host.Miss ();
 	}
 
 	[Fact]
@@ -84,8 +83,7 @@ public class ServiceTests
 		Program.Press ("GameOverReplayButtonPressed");
 		Engine.Wait (0.8f);
 		int hits = GoogleAnalytics.Instance.Hits.FindAll (h => h == "Interstitial ads shown").Count;
-		Host.Drop (1.7f);
-		Host.WaitFor (() => GUIManager.Instance.GameOverScreen.activeSelf, 3);
+		Host.Miss ();
 		Assert.Contains ("HandleInterstitialFailedToLoad event received with message: No fill", Host.Log.ToString ());
 		string afterScore = Host.Log.ToString ().Substring (Host.Log.ToString ().LastIndexOf ("Analytics: Score is"));
 		Assert.Contains ("Ad hidden: banner-android", afterScore);
