@@ -460,6 +460,7 @@ public class GameManager : MonoBehaviour
 			Instance.CurrentGameState = GameState.Idle;
 			// Only obstacles are removed here; arrows are left for ClearAll in ShowGameOverScreen.
 			Instance.DestroyBlockObstacles ();
+			Spawner.Instance.StopSpawning ();
 			
 			AdmobManager.Instance.ShowInterstitial ();
 			InSession = false;
@@ -493,12 +494,14 @@ public class GameManager : MonoBehaviour
 	}
     
 	/// <summary>
-	/// Removes every arrow and obstacle in the scene and re-enables tapping; the score is left
-	/// untouched. Destroy takes effect at the end of the frame, so the objects can still be found
-	/// until then.
+	/// Removes every arrow and obstacle in the scene, lane obstacles included, stops a waiting
+	/// GenerateArrow and re-enables tapping; the score is left untouched. Destroy takes effect at
+	/// the end of the frame, so the objects can still be found until then.
 	/// </summary>
 	public void ClearAll ()
 	{
+		StopCoroutine ("GenerateArrow");
+		Spawner.Instance.ClearObstacles ();
 		ArrowRotator[] arr = GameObject.FindObjectsOfType<ArrowRotator> ();
 		
 		IsTappable = true;

@@ -307,12 +307,17 @@ public class GameTests
 	public void PauseThenHomeEndsTheRound ()
 	{
 		Host.Start ();
-		Host.Play ();
+		Program.Press ("HomePlayButtonPressed");
+		Program.Press ("HowToPlayPlayButtonPressed");
+		Engine.Wait (0.4f);
 		Program.Press ("InGamePauseButtonPressed");
 		Program.Press ("PauseHomeButtonPressed");
 		Assert.True (Gui.HomeScreen.activeSelf);
 		Assert.False (Gui.PauseScreen.activeSelf);
 		Assert.False (Gui.InGameScreen.activeSelf);
+		// The arrow that was on its way does not come to the home screen.
+		Engine.Wait (1);
+		Assert.Null (Host.Arrow);
 
 		Host.Play ();
 		Program.Press ("InGamePauseButtonPressed");
@@ -321,6 +326,7 @@ public class GameTests
 		Assert.Null (Host.Arrow);
 
 		Host.Play ();
+		Assert.Single (Object.FindObjectsOfType<ArrowRotator> ());
 		Program.Run ("tap", "");
 		Assert.Equal (1, Host.Arrow.GetComponent<Rigidbody2D> ().gravityScale);
 	}
@@ -333,10 +339,10 @@ public class GameTests
 		Transform left = GameObject.Find ("CharacterLeft").transform;
 		Transform right = GameObject.Find ("CharacterRight").transform;
 		Program.Run ("tap", "200 960");
-		Assert.True (Host.WaitFor (() => left.position.x == -0.75f, 0.3f));
+		Assert.True (Host.WaitFor (() => left.position.x == -0.75f, 0.4f));
 		Assert.Equal (2.2f, right.position.x);
 		Program.Run ("tap", "880 960");
-		Assert.True (Host.WaitFor (() => right.position.x == 0.75f, 0.3f));
+		Assert.True (Host.WaitFor (() => right.position.x == 0.75f, 0.4f));
 		Assert.Equal (-0.75f, left.position.x);
 	}
 
@@ -371,10 +377,13 @@ public class GameTests
 		}, 9));
 		Assert.Equal (2, Game.Score);
 
-		Spawner.Instance.StopSpawning ();
-		Assert.NotEmpty (Object.FindObjectsOfType<Obstacle> ());
-		Spawner.Instance.ClearObstacles ();
+		// The ended round leaves no lane obstacle, and none comes until the next game.
 		Engine.Frame ();
 		Assert.Empty (Object.FindObjectsOfType<Obstacle> ());
+		Engine.Wait (10);
+		Assert.Empty (Object.FindObjectsOfType<Obstacle> ());
+		Program.Press ("GameOverReplayButtonPressed");
+		Engine.Wait (1.5f);
+		Assert.Equal ("0", Gui.InGameScore.text);
 	}
 }

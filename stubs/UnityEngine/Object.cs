@@ -237,6 +237,7 @@ namespace UnityEngine
 	public class Coroutine
 	{
 		internal IEnumerator routine;
+		internal string methodName;
 		internal object waiting;
 		internal double resumeAt;
 		internal long lastFrame;
@@ -258,7 +259,14 @@ namespace UnityEngine
 		public Coroutine StartCoroutine (string methodName)
 		{
 			MethodInfo method = GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return StartCoroutine ((IEnumerator)method.Invoke (this, null));
+			Coroutine c = StartCoroutine ((IEnumerator)method.Invoke (this, null));
+			c.methodName = methodName;
+			return c;
+		}
+
+		public void StopCoroutine (string methodName)
+		{
+			coroutines.RemoveAll (c => c.methodName == methodName);
 		}
 
 		public void StopAllCoroutines ()
