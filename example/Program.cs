@@ -108,6 +108,12 @@ public static class Program
 		if (sound != null) {
 			text += " | sound " + (sound.image.sprite == AudioManager.Instance.MuteUnmute[1] ? "off" : "on");
 		}
+		string[] menu = LeaderboardManager.Instance.GameCenter.Where (g => g.activeInHierarchy).Select (g => g.name).ToArray ();
+		if (menu.Length > 0) {
+			text += " | menu " + string.Join (" ", menu);
+		}
+		ParallaxManager background = UnityEngine.Object.FindObjectOfType (typeof(ParallaxManager)) as ParallaxManager;
+		text += " | background " + background.GetComponent<Renderer> ().sharedMaterial.GetTextureOffset ("_MainTex").y.ToString ("0.00", CultureInfo.InvariantCulture);
 		if (GCM.LastToast != null) {
 			text += " | toast \"" + GCM.LastToast + "\"";
 			GCM.LastToast = null;
