@@ -54,7 +54,7 @@ public class GameManager : MonoBehaviour
 
 	void Update ()
 	{
-		if (Input.GetMouseButtonDown (0)) {
+		if (Input.GetMouseButtonDown (0) && IsTappable) {
 			ArrowRotator[] ar = GameObject.FindObjectsOfType<ArrowRotator> ();
 			// A tap only counts when exactly one arrow exists; with none, or several left over,
 			// the tap is ignored.

@@ -57,6 +57,8 @@ public class GameTests
 		Assert.Equal ("Level is 1", GoogleAnalytics.Instance.Hits.Last ());
 		Engine.Wait (0.1f);
 		Assert.True (Host.Arrow.transform.position.y < 4);
+		Program.Run ("tap", "");
+		Assert.Equal ("2", Gui.LevelInGame.text);
 	}
 
 	[Fact]
@@ -74,6 +76,9 @@ public class GameTests
 		Assert.Null (Host.Arrow);
 		Engine.Wait (0.5f);
 		Assert.Equal (0, Host.Arrow.GetComponent<Rigidbody2D> ().gravityScale);
+		Program.Run ("tap", "");
+		Assert.Equal (1, Host.Arrow.GetComponent<Rigidbody2D> ().gravityScale);
+		Assert.Equal ("3", Gui.LevelInGame.text);
 	}
 
 	[Fact]
