@@ -199,10 +199,11 @@ public class LeaderboardManager : MonoBehaviour
 		if (Authenticated)
 		{
 			// achValue is the platform achievement ID, and 100 means fully unlocked. achId is only
-			// the local PlayerPrefs key, and an empty one skips the local flag.
+			// the local PlayerPrefs key, and an empty one skips the local flag. The flag is set only
+			// once the platform has recorded the progress.
 			Social.ReportProgress(achValue, 100.0f, (bool success) =>
 			{
-				if (achId.Length > 0 && achId != string.Empty)
+				if (success && achId.Length > 0 && achId != string.Empty)
 				{
 					SetAchievementUnlockStatus(achId);
 				}
