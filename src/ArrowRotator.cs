@@ -47,49 +47,49 @@ public class ArrowRotator : MonoBehaviour
 
 				// Stays 0 if the object's name is not "1" to "6". A "+ 0" message still shows, and
 				// this arrow is not destroyed here.
-				int scoreToiIncrement = 0;
+				int scoreToIncrement = 0;
 				//On empeche l'incrémentation d'être appelé plusieurs fois pour la méme fleche
 				GameManager.Instance.CheckScoreIncrement = false;
 
 				//Suivant la fleche on incrémente le score
-				if (col.gameObject.name.ToString () == "1") 
+				if (col.gameObject.name == "1") 
 				{
 					// Rings "1" to "6" award 10, 8, 6, 4, 2 and 1 points. For example, hitting "3"
 					// after a score of 20 gives 26.
-					scoreToiIncrement = 10;
+					scoreToIncrement = 10;
 					GameManager.Instance.Score = GameManager.Instance.Score + 10;
 					StartCoroutine (DestroyArrow ());
-				} else if (col.gameObject.name.ToString () == "2") 
+				} else if (col.gameObject.name == "2") 
 				{
 					GameManager.Instance.Score = GameManager.Instance.Score + 8;
-					scoreToiIncrement = 8;
+					scoreToIncrement = 8;
 					StartCoroutine (DestroyArrow ());
-				} else if (col.gameObject.name.ToString () == "3") 
+				} else if (col.gameObject.name == "3") 
 				{
 					GameManager.Instance.Score = GameManager.Instance.Score + 6;
-					scoreToiIncrement = 6;
+					scoreToIncrement = 6;
 					StartCoroutine (DestroyArrow ());
-				} else if (col.gameObject.name.ToString () == "4") 
+				} else if (col.gameObject.name == "4") 
 				{
 					GameManager.Instance.Score = GameManager.Instance.Score + 4;
-					scoreToiIncrement = 4;
+					scoreToIncrement = 4;
 					StartCoroutine (DestroyArrow ());
-				} else if (col.gameObject.name.ToString () == "5") 
+				} else if (col.gameObject.name == "5") 
 				{
 					GameManager.Instance.Score = GameManager.Instance.Score + 2;
-					scoreToiIncrement = 2;
+					scoreToIncrement = 2;
 					StartCoroutine (DestroyArrow ());
-				} else if (col.gameObject.name.ToString () == "6") 
+				} else if (col.gameObject.name == "6") 
 				{
 					GameManager.Instance.Score = GameManager.Instance.Score + 1;
-					scoreToiIncrement = 1;
+					scoreToIncrement = 1;
 					StartCoroutine (DestroyArrow ());
 				}
 				//On appelle l'affichage du score
 				GameManager.Instance.IncrementScore ();
 
 				//On appelle l'animation pour montrer le score gagné
-				StartCoroutine (EnlargeMessageText (1.0f, "+ " + scoreToiIncrement));
+				StartCoroutine (EnlargeMessageText (1.0f, "+ " + scoreToIncrement));
 
 				//On autorise une nouvelle tap
 				GameManager.Instance.IsTappable = true;
