@@ -56,7 +56,7 @@ public class AudioManager : MonoBehaviour {
 			loadSoundSettings ();
 		}catch(Exception exception)
 		{
-			Debug.Log (exception.Message.ToString ());
+			Debug.Log (exception.Message);
 		}
 	}
 

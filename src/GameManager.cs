@@ -85,7 +85,7 @@ public class GameManager : MonoBehaviour
 		// -3 and 3.
 		float positionX = Random.Range (leftBorder + 2, rightBorder - 2);
 		
-		GameObject arr = Instantiate (Arrow, new Vector3 (positionX, Arrow.transform.position.y, Arrow.transform.position.z), Quaternion.Euler (0, 0, 0)) as GameObject;
+		GameObject arr = Instantiate (Arrow, new Vector3 (positionX, Arrow.transform.position.y, Arrow.transform.position.z), Quaternion.Euler (0, 0, 0));
 		// Gravity stays off so the arrow hangs while it rotates, until a tap in Update turns it
 		// on.
 		arr.GetComponent<Rigidbody2D> ().gravityScale = 0;

@@ -22,7 +22,7 @@ public class Obstacle : MonoBehaviour {
 		if (GameManager.Instance.CurrentGameState == GameState.Playing) {
 			// With speed 15 and direction -1 an obstacle falls 15 units a second, crossing 5.7 to
 			// -5.7 in about 0.76 s.
-			transform.position += Vector3.up * (float)direction * speed * Time.deltaTime;		
+			transform.position += Vector3.up * direction * speed * Time.deltaTime;		
 				}
 		// Reaching the bottom is what scores, so an obstacle destroyed elsewhere earns no point.
 		if (transform.position.y <= EndPositionY) {

@@ -76,7 +76,7 @@ public class PushNotificationManager : MonoBehaviour {
 		// SecurityElement.Escape turns <, >, &, quotes and apostrophes into entities, so field
 		// values cannot break the SOAP envelope.
 		string xmlPostData = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><SOAP-ENV:Envelope xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:SOAP-ENC=\"http://schemas.xmlsoap.org/soap/encoding/\" SOAP-ENV:encodingStyle=\"http://schemas.xmlsoap.org/soap/encoding/\" xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\"><SOAP-ENV:Body><SetTokenUserData xmlns=\"http://tempuri.org/\"><Platform>" + SecurityElement.Escape(platform) + "</Platform><ProductCode>" + SecurityElement.Escape(productCode) + "</ProductCode><tokenCode>" + SecurityElement.Escape(title) + "</tokenCode><IsDevelopment>0</IsDevelopment><DeviseDetails>" + SecurityElement.Escape(deviceName) + "</DeviseDetails><DeviceId>" + SecurityElement.Escape(clientID) + "</DeviceId><OSVersion>" + SecurityElement.Escape(OSVersion) + "</OSVersion> <UserName>" + SecurityElement.Escape(UserName) + "</UserName><email>test</email><city>test</city></SetTokenUserData></SOAP-ENV:Body></SOAP-ENV:Envelope>";		
-		xmlPostData = xmlPostData.ToString().Replace("???", string.Empty).ToString();
+		xmlPostData = xmlPostData.Replace("???", string.Empty);
 		postHeader.Add("Content-Type", "text/xml; charset=utf-8");
 		postHeader.Add("Content-Length",encoding.GetBytes(xmlPostData).Length.ToString());
 		postHeader.Add("Soapaction", "http://tempuri.org/IService1/SetTokenUserData");
