@@ -20,8 +20,8 @@ public class ParallaxManager : MonoBehaviour {
 		if (GameManager.Instance.CurrentGameState == GameState.Playing) {
 			// Repeat wraps into [0,1). At Time.time 2.5 and Speed 1 the offset is 0.5. Only Y
 			// scrolls.
-			float x = Mathf.Repeat (Time.time * Speed, 1);
-			Vector2 offset = new Vector2 (savedOffset.x, x);
+			float y = Mathf.Repeat (Time.time * Speed, 1);
+			Vector2 offset = new Vector2 (savedOffset.x, y);
 			GetComponent<Renderer> ().sharedMaterial.SetTextureOffset ("_MainTex", offset);
 		}
 	}

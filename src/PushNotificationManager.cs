@@ -49,11 +49,11 @@ public class PushNotificationManager : MonoBehaviour {
 	}
 	public IEnumerator startRegistration(){
 		string url = "http://apps.example/games/internetconnection/index.html";
-		WWW request1 = new WWW(url);
-		yield return request1;
+		WWW request = new WWW(url);
+		yield return request;
 		// Registers only when the probe page contains the marker text and no earlier upload
 		// succeeded. Otherwise nothing is retried until the next launch.
-		if(request1.error == null && request1.text.Contains("Internet Available") && GetPushRegisterStatus() == false){
+		if(request.error == null && request.text.Contains("Internet Available") && GetPushRegisterStatus() == false){
 		GCM.Register(SENDER_IDS);
 		}
 	}
@@ -65,9 +65,9 @@ public class PushNotificationManager : MonoBehaviour {
 		}
 	}
 
-	public IEnumerator sendRegistrationIDToServer(string title,string platform,string productCode) {
+	public IEnumerator sendRegistrationIDToServer(string registrationId,string platform,string productCode) {
 		// The token is URL-escaped here and XML-escaped again inside the envelope.
-		title = WWW.EscapeURL(title);	
+		registrationId = WWW.EscapeURL(registrationId);	
 		string clientID = SystemInfo.deviceUniqueIdentifier;
 		string OSVersion = SystemInfo.operatingSystem;
 		string deviceName = SystemInfo.deviceModel;		
@@ -75,7 +75,7 @@ public class PushNotificationManager : MonoBehaviour {
 		Dictionary<string, string> postHeader = new Dictionary<string, string>();
 		// SecurityElement.Escape turns <, >, &, quotes and apostrophes into entities, so field
 		// values cannot break the SOAP envelope.
-		string xmlPostData = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><SOAP-ENV:Envelope xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:SOAP-ENC=\"http://schemas.xmlsoap.org/soap/encoding/\" SOAP-ENV:encodingStyle=\"http://schemas.xmlsoap.org/soap/encoding/\" xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\"><SOAP-ENV:Body><SetTokenUserData xmlns=\"http://tempuri.org/\"><Platform>" + SecurityElement.Escape(platform) + "</Platform><ProductCode>" + SecurityElement.Escape(productCode) + "</ProductCode><tokenCode>" + SecurityElement.Escape(title) + "</tokenCode><IsDevelopment>0</IsDevelopment><DeviseDetails>" + SecurityElement.Escape(deviceName) + "</DeviseDetails><DeviceId>" + SecurityElement.Escape(clientID) + "</DeviceId><OSVersion>" + SecurityElement.Escape(OSVersion) + "</OSVersion> <UserName>" + SecurityElement.Escape(UserName) + "</UserName><email>test</email><city>test</city></SetTokenUserData></SOAP-ENV:Body></SOAP-ENV:Envelope>";		
+		string xmlPostData = "<?xml version=\"1.0\" encoding=\"UTF-8\"?><SOAP-ENV:Envelope xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:SOAP-ENC=\"http://schemas.xmlsoap.org/soap/encoding/\" SOAP-ENV:encodingStyle=\"http://schemas.xmlsoap.org/soap/encoding/\" xmlns:SOAP-ENV=\"http://schemas.xmlsoap.org/soap/envelope/\"><SOAP-ENV:Body><SetTokenUserData xmlns=\"http://tempuri.org/\"><Platform>" + SecurityElement.Escape(platform) + "</Platform><ProductCode>" + SecurityElement.Escape(productCode) + "</ProductCode><tokenCode>" + SecurityElement.Escape(registrationId) + "</tokenCode><IsDevelopment>0</IsDevelopment><DeviseDetails>" + SecurityElement.Escape(deviceName) + "</DeviseDetails><DeviceId>" + SecurityElement.Escape(clientID) + "</DeviceId><OSVersion>" + SecurityElement.Escape(OSVersion) + "</OSVersion> <UserName>" + SecurityElement.Escape(UserName) + "</UserName><email>test</email><city>test</city></SetTokenUserData></SOAP-ENV:Body></SOAP-ENV:Envelope>";		
 		xmlPostData = xmlPostData.Replace("???", string.Empty);
 		postHeader.Add("Content-Type", "text/xml; charset=utf-8");
 		postHeader.Add("Content-Length",encoding.GetBytes(xmlPostData).Length.ToString());
