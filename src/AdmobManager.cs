@@ -256,7 +256,7 @@ public class AdmobManager : MonoBehaviour {
 	public void HandleInterstitialLeftApplication(object sender, EventArgs args)
 	{
 		print("HandleInterstitialLeftApplication event received");
-		// Taps are counted as analytics screens, as the show at 165 is.
+		// Taps are counted as analytics screens, as the show in ShowInterstitial is.
 		GoogleAnalytics.Instance.LogScreen ("Interstitial ads tapped");
 
 	}

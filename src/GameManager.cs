@@ -517,7 +517,6 @@ public class GameManager : MonoBehaviour
 		foreach (ObstacleRotatorStatic s in bbs) {
 			Destroy (s.gameObject);
 		}
-		ArrowRotator[] arrs = GameObject.FindObjectsOfType<ArrowRotator> ();
 		foreach (ArrowRotator a in arr) {
 			Destroy (a.gameObject);
 		}
